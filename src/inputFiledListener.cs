@@ -1,0 +1,69 @@
+using System;
+using UnityEngine.UI;
+using UnityEngine;
+
+public class inputFiledListener : MonoBehaviour
+{
+    private GameObject button;
+    public GameObject saveName;
+    public string koncovka;
+    public GameObject AskToOverride,SaveButtons, Downlist,load;
+    private string name;
+    // Use this for initialization
+    void Start ()
+    {
+        button = GameObject.Find("saveCross");  
+        button.GetComponent<Button>().onClick.AddListener(() => getStringAndSave());
+    }
+
+    public void getStringAndSave()
+    {
+        // koncovka is appended as the extension. name is then cleared, so a click with no new
+        // input saves under the extension alone.
+        name = name+ koncovka;
+        load.SendMessage("save", name);
+        name = string.Empty;
+    }
+
+    public void setName(string saveName)
+    {
+        name = saveName;
+    }
+
+    public void askToOverite()
+    {
+        AskToOverride.SetActive(true);
+    }
+
+    /// <summary>
+    /// Only GameScene flips the gesture and tap handlers back after a successful save.
+    /// </summary>
+    public void succesSave()
+    {
+        Downlist.SetActive(true);
+        InputField inputF=saveName.GetComponent<InputField>();
+        inputF.text = string.Empty;
+        if (Application.loadedLevelName.CompareTo("GameScene") == 0)
+        {
+            load.GetComponent<enableGestureHandler>().switchGestureWithClick();
+        }
+    }
+
+    /// <summary>
+    /// yesCanOverride is sent before save so that save may overwrite. Declining only closes the
+    /// save buttons.
+    /// </summary>
+    public void answer(bool overite)
+    {
+        if (overite)
+        {
+            load.SendMessage("yesCanOverride");
+            load.SendMessage("save",name);
+        }
+        else
+        {
+            SaveButtons.SetActive(false);
+        }
+        AskToOverride.SetActive(false);
+    }
+}

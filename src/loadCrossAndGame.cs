@@ -1,0 +1,121 @@
+using UnityEngine;
+
+public class loadCrossAndGame : MonoBehaviour
+{
+    public Quaternion rotation;
+    /// <summary>
+    /// A 100 × 100 grid of cell positions. Vector3.zero marks an empty cell, so a cell placed
+    /// exactly at the origin is never built.
+    /// </summary>
+    public Vector3[,] crossArray = new Vector3[100,100];
+    private GameObject[] blocks;
+    private Vector3 scale;
+    public Data data;
+    private GameObject load ;
+    private bool[,] chunk;
+	// Use this for initialization
+	void Start () {
+	    // If load exists the layout comes from a save. Otherwise it comes from nextLevel, left by
+	    // the cross editor.
+	    if ((load = GameObject.Find("load")) != null)
+	    {
+            blocks = GameObject.Find("ClickHandler").GetComponent<showCube>().blocks;
+            loadFromSave(); 
+	    }
+	    else
+	    {
+	        loadAfterMakeCross();
+	    }
+
+	}
+
+    private void loadAfterMakeCross()
+    {
+        GameObject obj = GameObject.Find("test");
+        GameObject nextLevelObject;
+        if ((nextLevelObject = GameObject.Find("nextLevel")) != null)
+        {
+            crossArray=nextLevelObject.GetComponent<nextLevelCross>().crossArray;
+            rotation = nextLevelObject.GetComponent<nextLevelCross>().rotation;
+            chunk = nextLevelObject.GetComponent<nextLevelCross>().chunk;
+            obj.transform.localRotation = rotation;
+            scale = nextLevelObject.GetComponent<nextLevelCross>().scale;
+            obj.transform.localScale = scale;
+        }
+        else
+        {
+            Debug.Log("nenasel jsem GameObject se jmenem nextLevel");
+        }
+        data.right = nextLevelObject.GetComponent<nextLevelCross>().data.right;
+        data.left = nextLevelObject.GetComponent<nextLevelCross>().data.left;
+        data.top = nextLevelObject.GetComponent<nextLevelCross>().data.top;
+        data.down = nextLevelObject.GetComponent<nextLevelCross>().data.down;
+        for (int i = 0; i < 100; i++)
+        {
+            for (int j = 0; j < 100; j++)
+            {
+                if (crossArray[i,j] != Vector3.zero)
+                {
+                    // Each filled cell clones test with the stored rotation and scale under test's
+                    // parent.
+                    nextLevelObject = Instantiate(obj, crossArray[i,j], rotation) as GameObject;
+                    nextLevelObject.transform.parent=obj.transform.parent;
+                    nextLevelObject.transform.localScale = scale;
+                }
+               
+            }
+        }
+    }
+
+    private void loadFromSave()
+    {
+
+        GameObject crossHandler = GameObject.Find("crossHandler");
+        GameObject obj1 = GameObject.Find("cubeHandler");
+        // SendMessage runs the receiver immediately, so its work is done before data is read
+        // below.
+        crossHandler.SendMessage("load",this.load.GetComponent<load>().nameOfSave);
+        GameObject instObj;
+        GameObject obj = GameObject.Find("cross");
+        GameObject go=GameObject.Find("Cube");
+        int loadVect = 105;
+        
+        rotation = Quaternion.Euler(data.saveAngle.V3);
+        GameObject obj2 = GameObject.Find("test");
+        obj2.transform.localScale= data.saveScale.V3;
+        obj2.transform.localRotation = Quaternion.Euler(data.saveAngle.V3);
+
+        // A block's scale is cross scale × saved scale × 105 per axis. For example, 0.01 × 1 × 105
+        // = 1.05.
+        float scale1 = obj.transform.localScale.x*obj2.transform.localScale.x * loadVect;
+        float scale2 = obj.transform.localScale.y * obj2.transform.localScale.y * loadVect; 
+        float scale3 = obj.transform.localScale.z*obj2.transform.localScale.z* loadVect;
+        Vector3 scale=new Vector3(scale1,scale2,scale3);
+
+        // blockSaveType, blockStairsRotate and blockSaveChunkPos are indexed alongside blockSave
+        // and must be at least as long. Each type must be a valid index into blocks.
+        for (int i = 0; i <data.blockSave.Count; i++)
+        {
+            // Types 4, 5 and 6 use their own stored rotation. All other types take the saved cross
+            // angle.
+            if (data.blockSaveType[i] == 4 || data.blockSaveType[i] == 5 || data.blockSaveType[i] == 6)
+            {
+                instObj = (Instantiate(blocks[data.blockSaveType[i]], data.blockSave[i].V3, Quaternion.Euler(data.blockStairsRotate[i].V3)) as GameObject);
+            }
+            else
+            {
+                instObj = (Instantiate(blocks[data.blockSaveType[i]], data.blockSave[i].V3, Quaternion.Euler(data.saveAngle.V3)) as GameObject);
+            }
+            instObj.transform.parent = obj1.transform;
+            instObj.transform.localScale = scale;
+            // Every loaded block gets the name Cube, a chunkPos and a BoxCollider.
+            instObj.name = "Cube";
+            chunkPos chunkPos=instObj.AddComponent<chunkPos>();
+            chunkPos.indexOfBlock = data.blockSaveType[i];
+            chunkPos.cord = data.blockSaveChunkPos[i].V3;
+            instObj.AddComponent<BoxCollider>();
+        }
+
+
+    }
+}
