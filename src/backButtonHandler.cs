@@ -12,22 +12,22 @@ public class backButtonHandler : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-	    // Escape steps back one level per press: closes the save buttons first, then the override
-	    // prompt, and otherwise returns to the menu.
+	    // Escape steps back one level per press, the topmost first: closes the override prompt
+	    // (back to the save buttons), then the save buttons, and otherwise returns to the menu.
 	    if (Input.GetKeyDown(KeyCode.Escape))
 	    {
-	        if (SaveButtons.activeSelf)
+	        if (AskToOverride.activeSelf)
+	        {
+	            AskToOverride.SetActive(false);
+	            SaveButtons.SetActive(true);
+	        }
+	        else if (SaveButtons.activeSelf)
 	        {
 	            SaveButtons.SetActive(false);
 	            if (DownList != null)
 	            {
 	                DownList.SetActive(true);
 	            }
-	        }
-	        else if (AskToOverride.activeSelf)
-	        {
-	            AskToOverride.SetActive(false);
-	            SaveButtons.SetActive(true);
 	        }
 	        else
 	        {

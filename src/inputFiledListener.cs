@@ -18,11 +18,9 @@ public class inputFiledListener : MonoBehaviour
 
     public void getStringAndSave()
     {
-        // koncovka is appended as the extension. name is then cleared, so a click with no new
-        // input saves under the extension alone.
-        name = name+ koncovka;
-        load.SendMessage("save", name);
-        name = string.Empty;
+        // koncovka is appended as the extension. name is kept for the override prompt and is
+        // cleared by succesSave.
+        load.SendMessage("save", name + koncovka);
     }
 
     public void setName(string saveName)
@@ -43,6 +41,7 @@ public class inputFiledListener : MonoBehaviour
         Downlist.SetActive(true);
         InputField inputF=saveName.GetComponent<InputField>();
         inputF.text = string.Empty;
+        name = string.Empty;
         if (Application.loadedLevelName.CompareTo("GameScene") == 0)
         {
             load.GetComponent<enableGestureHandler>().switchGestureWithClick();
@@ -58,7 +57,7 @@ public class inputFiledListener : MonoBehaviour
         if (overite)
         {
             load.SendMessage("yesCanOverride");
-            load.SendMessage("save",name);
+            load.SendMessage("save",name + koncovka);
         }
         else
         {

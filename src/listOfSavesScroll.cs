@@ -27,6 +27,7 @@ public class listOfSavesScroll : MonoBehaviour
 	void Update () {
 	    if (Input.GetMouseButtonDown(0))
 	    {
+	        startMoving = Input.mousePosition;
 	    }
 	    else
 	        if (Input.GetMouseButton(0))

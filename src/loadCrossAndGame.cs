@@ -76,6 +76,7 @@ public class loadCrossAndGame : MonoBehaviour
         // below.
         crossHandler.SendMessage("load",this.load.GetComponent<load>().nameOfSave);
         GameObject instObj;
+        GameObject lastBlock = null;
         GameObject obj = GameObject.Find("cross");
         GameObject go=GameObject.Find("Cube");
         int loadVect = 105;
@@ -114,6 +115,14 @@ public class loadCrossAndGame : MonoBehaviour
             chunkPos.indexOfBlock = data.blockSaveType[i];
             chunkPos.cord = data.blockSaveChunkPos[i].V3;
             instObj.AddComponent<BoxCollider>();
+            // A door's halves stand one after the other in the save (5, then 6) and are linked as
+            // showCube links them when it builds a door.
+            if (data.blockSaveType[i] == 6)
+            {
+                chunkPos.door = lastBlock;
+                lastBlock.GetComponent<chunkPos>().door = instObj;
+            }
+            lastBlock = instObj;
         }
 
 

@@ -38,6 +38,7 @@ public class loadSave : MonoBehaviour {
 			
 				GameObject lines = GameObject.Find("Lines");
 				if(lines){
+					data.saveLines.Clear();
 					foreach(Vector3 temp in lines.GetComponent<makeLine>().saveLines){
 						Vector3Serializer tempSave = new Vector3Serializer();
 						tempSave.Fill(temp);

@@ -109,6 +109,7 @@ public class makeLine : MonoBehaviour {
 		line.enabled = false;
 		box.enabled = false;
 		countOfPoint = 0;
+		saveLines.Clear();
 		cross.BroadcastMessage("show");
 	}
 }

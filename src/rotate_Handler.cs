@@ -27,7 +27,10 @@ public class rotate_Handler : MonoBehaviour {
 	}
 	
 	private void rotateStartedHandler(object sender, EventArgs e)
-	{}
+	{
+		// Each twist starts from where the object stands, which a loaded save may have set.
+		rotation = transform.eulerAngles.y;
+	}
 
 	private void rotatedHandler(object sender, EventArgs e)
 	{

@@ -6,7 +6,8 @@ using System;
 /// <summary>
 /// Occupancy grid for stacking blocks on the level's base tiles. chunk is indexed [x, y, z], where
 /// x runs 0..width-1, y 0..height-1 and z 0..length-1; a true cell is occupied or off-limits. Each
-/// placed block stores its own cell in chunkPos.cord, so removing it clears exactly that cell.
+/// placed block stores its own cell in chunkPos.cord, so removing it clears that cell (a type-9
+/// block also the one above, which it reserved).
 /// </summary>
 public class showCube : MonoBehaviour {
 	public Material[] materials;
@@ -44,7 +45,8 @@ public class showCube : MonoBehaviour {
 		height = 20;
 		// Grid is sized from the level extents plus one on each axis, so left + right = 4 gives a
 		// width of 5 cells. Height is fixed at 20 layers.
-		chunk = new bool[width, height, length];
+		// An opened game keeps its saved grid, so that the cells of its blocks stay taken.
+		chunk = GameObject.Find ("load") ? crossHandler.GetComponent<loadCrossAndGame> ().data.chunk : new bool[width, height, length];
 		test = GameObject.Find ("test");
 		rotation = crossHandler.GetComponent<loadCrossAndGame> ().rotation;
 		// Must run after chunk is allocated, because fillchunk writes into it.
@@ -158,6 +160,10 @@ public class showCube : MonoBehaviour {
 							} else {
 								Vector3 position=hit.transform.gameObject.GetComponent<chunkPos>().cord;
 								chunk [(int)position.x, (int)position.y, (int)position.z] = false;
+								// Type 9 also frees the cell above it, which it reserved.
+								if (hit.transform.gameObject.GetComponent<chunkPos> ().indexOfBlock == 9) {
+									chunk [(int)position.x, (int)position.y + 1, (int)position.z] = false;
+								}
 								Destroy (hit.transform.gameObject);
 							}
 						}
@@ -273,8 +279,8 @@ public class showCube : MonoBehaviour {
 				chunkPos pos = newBlock.GetComponent<chunkPos> ();
 				pos.cord = new Vector3 ((int)position.x, (int)position.y + 1, (int)position.z);
 				chunk [(int)position.x, (int)position.y + 1, (int)position.z] = true;
-				// Type 9 also reserves the cell above it, but no object is recorded for that cell,
-				// so removing the block clears only its own cell.
+				// Type 9 also reserves the cell above it; no object is recorded for that cell, and
+				// removing the block frees it too.
 				if (indexOfMaterial == 9) {
 					chunk [(int)position.x, (int)position.y + 2, (int)position.z] = true;
 				}
