@@ -1,6 +1,5 @@
 // The game's four scenes, built in code as Unity would build them from its scene files. Art is blank:
 // a mesh is only its bounds. Tiles are 100 wide, blocks unit cubes that showCube scales by 105.
-using System;
 using TouchScript.Gestures;
 using UnityEngine;
 using UnityEngine.Events;
