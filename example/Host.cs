@@ -105,7 +105,7 @@ public static class Host
         Console.WriteLine("scene " + Application.loadedLevelName);
         foreach (GameObject root in Engine.Live().Where(g => g.transform.parent == null && !(g.transform is RectTransform)))
             Print(root.transform, "  ");
-        Console.WriteLine("buttons: " + string.Join(", ", Engine.Live().Where(g => g.GetComponent<Button>() != null).Select(g => "[" + Label(g) + "]")));
+        Console.WriteLine("buttons: " + string.Join(", ", Engine.Live().Where(g => g.GetComponent<Button>() != null).Select(g => "[" + Label(g) + "] " + N(g.transform.position.x) + " " + N(g.transform.position.y))));
         Console.WriteLine("texts: " + string.Join(", ", Engine.Live().Select(g => g.GetComponent<Text>())
             .Where(t => t != null && t.transform.parent?.GetComponent<Button>() == null).Select(t => t.text)));
         foreach (InputField f in Engine.Live().Select(g => g.GetComponent<InputField>()).Where(f => f != null))

@@ -1,5 +1,5 @@
 // The game's four scenes, built in code as Unity would build them from its scene files. Art is blank:
-// a mesh is only its bounds. Tiles are 100 wide, blocks unit cubes that showCube scales by 105.
+// a mesh is only its bounds. Tiles are 105 wide, as blocks: unit cubes that showCube scales by 105.
 using TouchScript.Gestures;
 using UnityEngine;
 using UnityEngine.Events;
@@ -181,7 +181,7 @@ public static class Scenes
     static GameObject Tile(string name, Transform parent)
     {
         GameObject tile = new GameObject(name, parent) { layer = 8 };
-        tile.AddComponent<MeshFilter>().mesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(100, 20, 100)) };
+        tile.AddComponent<MeshFilter>().mesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(105, 20, 105)) };
         tile.AddComponent<MeshRenderer>();
         tile.AddComponent<BoxCollider>();
         return tile;

@@ -49,8 +49,8 @@ public class inputFiledListener : MonoBehaviour
     }
 
     /// <summary>
-    /// yesCanOverride is sent before save so that save may overwrite. Declining only closes the
-    /// save buttons.
+    /// yesCanOverride is sent before save so that save may overwrite. Declining closes the
+    /// save buttons and shows the Downlist again.
     /// </summary>
     public void answer(bool overite)
     {
@@ -62,6 +62,7 @@ public class inputFiledListener : MonoBehaviour
         else
         {
             SaveButtons.SetActive(false);
+            Downlist.SetActive(true);
         }
         AskToOverride.SetActive(false);
     }

@@ -13,12 +13,12 @@ public class CrossEditorTests : GameTest
     public void SwipesGrowTheGridAndAddSwitchesToRemoving()
     {
         Run("click MakeCross", "drag 400 240 500 240");
-        Assert.True(Has(100, 0));
+        Assert.True(Has(105, 0));
         Run("drag 400 240 300 240", "click add", "drag 400 240 500 240");
-        Assert.Equal(new[] { 0f, 100f }, Tiles().Select(t => t.transform.position.x).OrderBy(x => x));
+        Assert.Equal(new[] { 0f, 105f }, Tiles().Select(t => t.transform.position.x).OrderBy(x => x));
         Run("click add", "drag 400 240 400 340");
         Assert.Equal(4, Tiles().Length);
-        Assert.True(Has(100, 100));
+        Assert.True(Has(105, 105));
     }
 
     [Fact]
@@ -26,7 +26,7 @@ public class CrossEditorTests : GameTest
     {
         Run("click MakeCross", "twist 90", "drag 400 240 500 240");
         Assert.InRange(Turn, 89, 91);
-        Assert.True(Has(0, -100));
+        Assert.True(Has(0, -105));
     }
 
     [Fact]
@@ -34,7 +34,7 @@ public class CrossEditorTests : GameTest
     {
         Run("click MakeCross", "pinch 2", "drag 400 240 500 240");
         Assert.Equal(2, GameObject.Find("cross").transform.localScale.x, 3);
-        Assert.True(Has(200, 0));
+        Assert.True(Has(210, 0));
         Assert.Equal(2, Named("tile(Clone)").Single().transform.lossyScale.x, 3);
     }
 
@@ -56,7 +56,7 @@ public class CrossEditorTests : GameTest
         Run("marker found", "click draw");
         Assert.Equal("Delete Cross", GameObject.Find("draw").GetComponentInChildren<UnityEngine.UI.Text>().text);
         Cut(60);
-        Assert.Equal(new[] { 100f }, HiddenColumns());
+        Assert.Equal(new[] { 105f }, HiddenColumns());
         int lines = Named("Line(Clone)").Length;
         Tap(0, -11, 300);
         Assert.Equal(lines, Named("Line(Clone)").Length);
@@ -74,12 +74,12 @@ public class CrossEditorTests : GameTest
         Open("CrossSaves", "first");
         Assert.Equal("first.crossdat", GameObject.Find("load").GetComponent<load>().nameOfSave);
         Assert.Equal(9, Tiles().Length);
-        Assert.Equal(new[] { 100f }, HiddenColumns());
+        Assert.Equal(new[] { 105f }, HiddenColumns());
         Run("click delete", "click draw");
         Cut(-60);
         SaveAs("second");
         Open("CrossSaves", "second");
-        Assert.Equal(new[] { -100f }, HiddenColumns());
+        Assert.Equal(new[] { -105f }, HiddenColumns());
     }
 
     [Fact]
@@ -118,6 +118,7 @@ public class CrossEditorTests : GameTest
         Run("click No");
         Assert.Null(GameObject.Find("AskToOverride"));
         Assert.Null(GameObject.Find("SaveButtons"));
+        Assert.NotNull(GameObject.Find("DownList"));
         Open("CrossSaves", "a");
         Assert.Single(Tiles());
     }
@@ -148,6 +149,6 @@ public class CrossEditorTests : GameTest
         Run("click play");
         Assert.Equal("GameScene", Scene);
         Assert.Equal(6, Tiles().Length);
-        Assert.Equal(new[] { -100f, 0f }, Tiles().Select(t => (float)System.Math.Round(t.transform.position.x)).Distinct().OrderBy(x => x));
+        Assert.Equal(new[] { -105f, 0f }, Tiles().Select(t => (float)System.Math.Round(t.transform.position.x)).Distinct().OrderBy(x => x));
     }
 }

@@ -15,7 +15,7 @@ public class GameSceneTests : GameTest
         Run("click block5");
         Tap(0, 10, 0);
         Run("click block4");
-        Tap(100, 10, 0);
+        Tap(105, 10, 0);
         string[] built = Cells();
         SaveAs("g");
         Open("GameSaves", "g");
@@ -30,7 +30,7 @@ public class GameSceneTests : GameTest
         Run("drag 20 400 200 400", "wait 1");
         Assert.Equal(85, list.position.x, 1);
         Run("click block3");
-        Tap(100, 10, 0);
+        Tap(105, 10, 0);
         Assert.Equal(3, Blocks().Single().GetComponent<chunkPos>().indexOfBlock);
         Run("drag 200 400 20 400", "wait 1");
         Assert.Equal(-100, list.position.x, 1);
@@ -40,12 +40,12 @@ public class GameSceneTests : GameTest
     public void ATapBuildsOnATileAndBesideTheFaceOfABlockInsideTheGrid()
     {
         Game2x1();
-        Tap(100, 10, 0);
-        Tap(100, 104.5f, 0);
-        Tap(100, 30, -52.5f);
+        Tap(105, 10, 0);
+        Tap(105, 104.5f, 0);
+        Tap(105, 30, -52.5f);
         Run("twist 90");
-        Tap(47.5f, 30, 10);
-        Assert.Equal(new[] { "0 (0, 1, 0) y 0 at (-5, 52, 0)", "0 (1, 1, 0) y 0 at (100, 52, 0)", "0 (1, 2, 0) y 0 at (100, 157, 0)" }, Cells());
+        Tap(52.5f, 30, 10);
+        Assert.Equal(new[] { "0 (0, 1, 0) y 0 at (0, 52, 0)", "0 (1, 1, 0) y 0 at (105, 52, 0)", "0 (1, 2, 0) y 0 at (105, 157, 0)" }, Cells());
     }
 
     [Fact]
@@ -55,11 +55,11 @@ public class GameSceneTests : GameTest
         Run("click block5");
         Tap(0, 10, 0);
         Run("click block9");
-        Tap(100, 10, 0);
-        Tap(100, 104.5f, 0);
+        Tap(105, 10, 0);
+        Tap(105, 104.5f, 0);
         Run("click block4");
         Tap(0, 208.5f, 0);
-        Assert.Equal(new[] { "4 (0, 3, 0) y 180 at (0, 261, 0)", "5 (0, 1, 0) y 270 at (0, 52, 0)", "6 (0, 2, 0) y 270 at (0, 156, 0)", "9 (1, 1, 0) y 0 at (100, 52, 0)" }, Cells());
+        Assert.Equal(new[] { "4 (0, 3, 0) y 180 at (0, 261, 0)", "5 (0, 1, 0) y 270 at (0, 52, 0)", "6 (0, 2, 0) y 270 at (0, 156, 0)", "9 (1, 1, 0) y 0 at (105, 52, 0)" }, Cells());
     }
 
     [Fact]
@@ -81,11 +81,11 @@ public class GameSceneTests : GameTest
     {
         Game2x1();
         Run("click block9");
-        Tap(100, 10, 0);
-        Tap(100, 30, -52.5f, 1.2f);
+        Tap(105, 10, 0);
+        Tap(105, 30, -52.5f, 1.2f);
         Run("click block0");
-        Tap(100, 10, 0);
-        Tap(100, 104.5f, 0);
+        Tap(105, 10, 0);
+        Tap(105, 104.5f, 0);
         Assert.Equal(2, Blocks().Length);
     }
 
@@ -117,7 +117,7 @@ public class GameSceneTests : GameTest
     public void AnOpenedGameKeepsTheCellsOfItsBlocksTaken()
     {
         SavedGame();
-        Tap(100, -6, -50);
+        Tap(105, -6, -52.5f);
         Assert.Equal(3, Blocks().Length);
     }
 

@@ -45,7 +45,7 @@ public abstract class GameTest : IDisposable
         Run("click Saves", "click " + list, "click " + label);
     }
 
-    /// <summary>The editor with a grid of columns -1..1 and rows -1..1 (z = 100 is the top row).</summary>
+    /// <summary>The editor with a grid of columns -1..1 and rows -1..1 (z = 105 is the top row).</summary>
     protected static void Grid3x3() => Run("click MakeCross", "drag 400 240 500 240", "drag 400 240 300 240", "drag 400 240 400 340", "drag 400 240 400 140");
 
     /// <summary>
@@ -65,6 +65,6 @@ public abstract class GameTest : IDisposable
     protected static float[] HiddenColumns() => Tiles().Where(t => !t.GetComponent<MeshRenderer>().enabled)
         .Select(t => (float)Math.Round(t.transform.position.x)).Distinct().OrderBy(x => x).ToArray();
 
-    /// <summary>GameScene from the editor with two tiles, at x = 0 (cell 0) and x = 100 (cell 1).</summary>
+    /// <summary>GameScene from the editor with two tiles, at x = 0 (cell 0) and x = 105 (cell 1).</summary>
     protected static void Game2x1() => Run("click MakeCross", "drag 400 240 500 240", "click play");
 }
