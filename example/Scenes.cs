@@ -1,5 +1,5 @@
 // The game's four scenes, built in code as Unity would build them from its scene files. Art is blank:
-// a mesh is only its bounds. Tiles are 105 wide, as blocks: unit cubes that showCube scales by 105.
+// a mesh is only its bounds. Tiles are 105 wide, as the blocks are: unit cubes that showCube scales by 105.
 using TouchScript.Gestures;
 using UnityEngine;
 using UnityEngine.Events;

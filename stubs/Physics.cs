@@ -161,7 +161,7 @@ namespace UnityEngine
                     if (boxes[i].gameObject != boxes[j].gameObject && Overlap(boxes[i], boxes[j]))
                         now.Add((boxes[i], boxes[j]));
             foreach (var pair in now)
-Both(pair, touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+                Both(pair, touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
             // As in Unity, a collider that is disabled or destroyed sends no exit.
             foreach (var pair in touching.Where(p => !now.Contains(p) && boxes.Contains(p.Item1) && boxes.Contains(p.Item2)))
                 Both(pair, "OnTriggerExit");
