@@ -29,9 +29,9 @@ public class clickHandler : MonoBehaviour
             else
                 if (Input.GetMouseButtonUp(0))
                 {
-                    if (position.x < Input.mousePosition.x - 10 || position.x < Input.mousePosition.x + 10)
+                    if (position.x > Input.mousePosition.x - 10 && position.x < Input.mousePosition.x + 10)
                     {
-                        if (position.y < Input.mousePosition.y - 10 || position.y < Input.mousePosition.y + 10)
+                        if (position.y > Input.mousePosition.y - 10 && position.y < Input.mousePosition.y + 10)
                         {
                             // Releases at or below 100 pixels from the bottom edge cast no ray.
                             if (Input.mousePosition.y > 100f)

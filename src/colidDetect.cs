@@ -43,6 +43,7 @@ public class colidDetect : MonoBehaviour
     void hideCross()
     {
         isRendered = false;
+        mrenderer.enabled = false;
     }
 
     /// <summary>
@@ -70,7 +71,8 @@ public class colidDetect : MonoBehaviour
     }
 
     /// <summary>
-    /// Stay keeps the mesh hidden every physics step while a line overlaps.
+    /// Stay keeps the mesh hidden every physics step while a line overlaps. Another collider shows
+    /// it only where show and showCross would.
     /// </summary>
     void OnTriggerStay(Collider colide)
     {
@@ -79,7 +81,7 @@ public class colidDetect : MonoBehaviour
             isShow = false;
             mrenderer.enabled = false;
         }
-        else
+        else if (isShow && isRendered)
         {
             mrenderer.enabled = true;
         }

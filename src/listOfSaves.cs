@@ -26,11 +26,16 @@ public class listOfSaves : MonoBehaviour
         {
             f.Delete();
         }
+        // The buttons of the deleted saves go too, so the next click builds the lists anew.
+        listOfCross.ForEach(Destroy);
+        listOfGame.ForEach(Destroy);
+        listOfCross.Clear();
+        listOfGame.Clear();
     }
 
     /// <summary>
-    /// Buttons are built on the first click only. Later clicks just re-show them, so saves made
-    /// since then are not listed.
+    /// Buttons are built on the first click only (and again after deleteAll). Later clicks just
+    /// re-show them, so saves made since then are not listed.
     /// </summary>
     public void clickShowCrossSaves()
     {

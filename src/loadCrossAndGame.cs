@@ -45,6 +45,7 @@ public class loadCrossAndGame : MonoBehaviour
         else
         {
             Debug.Log("nenasel jsem GameObject se jmenem nextLevel");
+            return;
         }
         data.right = nextLevelObject.GetComponent<nextLevelCross>().data.right;
         data.left = nextLevelObject.GetComponent<nextLevelCross>().data.left;

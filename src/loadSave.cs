@@ -105,8 +105,12 @@ public class loadSave : MonoBehaviour {
 		if(isCrossNotGame && File.Exists(Application.persistentDataPath + "/" + nameOfSave)){
 			BinaryFormatter bf = new BinaryFormatter();
 			FileStream file = File.Open(Application.persistentDataPath + "/" + nameOfSave, FileMode.Open);
-			Data data = (Data)bf.Deserialize(file);
-			file.Close();
+			Data data;
+			try{
+				data = (Data)bf.Deserialize(file);
+			}finally{
+				file.Close();
+			}
 		
 			GameObject obj;
 			if (obj = GameObject.Find ("RotateCross")) {
@@ -129,8 +133,12 @@ public class loadSave : MonoBehaviour {
 		}else if(!isCrossNotGame && File.Exists(Application.persistentDataPath + "/" + nameOfSave)){
 			BinaryFormatter bf = new BinaryFormatter();
 			FileStream file = File.Open(Application.persistentDataPath + "/" + nameOfSave, FileMode.Open);
-			Data data = (Data)bf.Deserialize(file);
-			file.Close();
+			Data data;
+			try{
+				data = (Data)bf.Deserialize(file);
+			}finally{
+				file.Close();
+			}
 
 			GetComponent<loadCrossAndGame>().data = data;
 			loadPosition(data.saveData, data.saveAngle, data.saveScale);

@@ -65,9 +65,10 @@ public class showBlockPanel : MonoBehaviour
                 startMoving = Input.mousePosition;
             }
             // A horizontal drag of more than 100 pixels from where the press began opens the
-            // panel. A drag of the same size the other way closes it. The last direction reached
-            // wins while the button is held.
-            if (Input.mousePosition.x > startMoving.x + minimumOfMovement)
+            // panel, unless Break already stands past x = -10, where the slide ended. A drag of
+            // the same size the other way closes it. The last direction reached wins while the
+            // button is held.
+            if (Input.mousePosition.x > startMoving.x + minimumOfMovement && Break.transform.position.x <= -10)
             {
                 isShowing = true;
                 isHiding = false;

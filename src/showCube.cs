@@ -80,7 +80,7 @@ public class showCube : MonoBehaviour {
 				RaycastHit hit2 = new RaycastHit ();
 				Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 				if (Physics.Raycast (ray, out hit2,float.PositiveInfinity,layerMask)) {
-					if (hit2.transform.gameObject == hit.transform.gameObject) {
+					if (hit2.transform == hit.transform) {
 						if (Input.mousePosition.x < BlockList.transform.position.x+100) {
 							return;
 						}
@@ -138,7 +138,7 @@ public class showCube : MonoBehaviour {
 					if (Input.mousePosition.x < BlockList.transform.position.x+100) {
 						return;
 					}
-					if (hit2.transform.gameObject == hit.transform.gameObject) {
+					if (hit2.transform == hit.transform) {
 						if (hit.transform.name.CompareTo ("Cube") == 0) {
 							// Door halves (indices 5 and 6) link to each other through
 							// chunkPos.door. Removing either half clears both cells and destroys
@@ -160,8 +160,14 @@ public class showCube : MonoBehaviour {
 							} else {
 								Vector3 position=hit.transform.gameObject.GetComponent<chunkPos>().cord;
 								chunk [(int)position.x, (int)position.y, (int)position.z] = false;
-								// Type 9 also frees the cell above it, which it reserved.
-								if (hit.transform.gameObject.GetComponent<chunkPos> ().indexOfBlock == 9) {
+								// Type 9 also frees the cell above it, which it reserved, unless that cell is
+								// outside the grid or a block stands in it: a 9 built beside or below a block
+								// reserved nothing.
+								bool reserved = hit.transform.gameObject.GetComponent<chunkPos> ().indexOfBlock == 9 && position.y + 1 < height;
+								foreach (chunkPos other in cubeHandler.GetComponentsInChildren<chunkPos> ()) {
+									reserved = reserved && other.cord != new Vector3 (position.x, position.y + 1, position.z);
+								}
+								if (reserved) {
 									chunk [(int)position.x, (int)position.y + 1, (int)position.z] = false;
 								}
 								Destroy (hit.transform.gameObject);
@@ -239,7 +245,7 @@ public class showCube : MonoBehaviour {
 					min_value = tmp;
 					min = (cubeY + 90 * rotate) % 360;
 				}
-				tmp=(360-((camera.transform.localEulerAngles.y + 180) % 360) + (cubeY + 90 * rotate) % 360);
+				tmp=(360-Mathf.Abs((camera.transform.localEulerAngles.y + 180) % 360 - (cubeY + 90 * rotate) % 360));
 				tmp=Mathf.Abs(tmp);
 				if (tmp < min_value) {
 					min_value = tmp;
@@ -256,13 +262,16 @@ public class showCube : MonoBehaviour {
 	private void makeOneOnCross(GameObject block){
 		Vector3 position = hit.transform.gameObject.GetComponent<chunkPos> ().cord;
 		if (indexOfMaterial == 5) {
-			// A door spans two cells, y + 1 and y + 2. The two halves are centred at a half and
-			// one and a half block heights above the tile.
-			GameObject newBlock = Instantiate (block, new Vector3 (hit.transform.position.x, hit.transform.position.y+sizeOfCube/2*test.transform.localScale.y, hit.transform.position.z), rotation);
+			// A door spans two cells, y + 1 and y + 2, and both must be free. The two halves are
+			// centred at a half and one and a half block heights above the tile.
+			if (chunk [(int)position.x, (int)position.y + 1, (int)position.z] || chunk [(int)position.x, (int)position.y + 2, (int)position.z]) {
+				return;
+			}
+			GameObject newBlock = Instantiate (block, new Vector3 (hit.transform.position.x, hit.transform.position.y+sizeOfCube/2f*test.transform.localScale.y, hit.transform.position.z), rotation);
 			configureBlock (newBlock, 0);
 			chunkPos pos = newBlock.GetComponent<chunkPos> ();
 			pos.cord = new Vector3 ((int)position.x, (int)position.y + 1, (int)position.z);
-			GameObject newBlock2 = Instantiate (blocks [indexOfMaterial + 1], new Vector3 (hit.transform.position.x, hit.transform.position.y+sizeOfCube/2*3*test.transform.localScale.y, hit.transform.position.z),rotation);
+			GameObject newBlock2 = Instantiate (blocks [indexOfMaterial + 1], new Vector3 (hit.transform.position.x, hit.transform.position.y+sizeOfCube/2f*3*test.transform.localScale.y, hit.transform.position.z),rotation);
 			configureBlock (newBlock2, 1);
 			chunkPos pos2 = newBlock2.GetComponent<chunkPos> ();
 			pos2.cord = new Vector3 ((int)position.x, (int)position.y + 2, (int)position.z);
@@ -274,7 +283,7 @@ public class showCube : MonoBehaviour {
 		} else {
 			// Only y + 1 is checked before writing, because a tile's cord.y is always 0.
 			if (position.y < height && !chunk [(int)position.x, (int)position.y + 1, (int)position.z]) {
-				GameObject newBlock = Instantiate (block, new Vector3 (hit.transform.position.x, hit.transform.position.y+sizeOfCube/2*test.transform.localScale.y, hit.transform.position.z), rotation);
+				GameObject newBlock = Instantiate (block, new Vector3 (hit.transform.position.x, hit.transform.position.y+sizeOfCube/2f*test.transform.localScale.y, hit.transform.position.z), rotation);
 				configureBlock (newBlock, 0);
 				chunkPos pos = newBlock.GetComponent<chunkPos> ();
 				pos.cord = new Vector3 ((int)position.x, (int)position.y + 1, (int)position.z);
@@ -311,7 +320,8 @@ public class showCube : MonoBehaviour {
 			configureBlock (newBlock, 0);
 			newBlock.GetComponent<chunkPos> ().cord = new Vector3 ((int)position.x, (int)position.y + 1, (int)position.z);
 			chunk [(int)position.x, (int)position.y + 1, (int)position.z] = true;
-			if (indexOfMaterial == 9) {
+			// The cell above is reserved only where it lies inside the grid.
+			if (indexOfMaterial == 9 && position.y + 2 < height) {
 				chunk [(int)position.x, (int)position.y + 2, (int)position.z] = true;
 			}
 		}

@@ -62,6 +62,11 @@ public class CrossEditorTests : GameTest
         Assert.Equal(lines, Named("Line(Clone)").Length);
         Run("click delete");
         Assert.Empty(HiddenColumns());
+        Run("marker lost");
+        Assert.Equal(new[] { -105f, 0f, 105f }, HiddenColumns());
+        // A drag is no tap: it places no point.
+        Run("drag 400 300 600 300");
+        Assert.Empty(GameObject.Find("Lines").GetComponent<makeLine>().saveLines);
     }
 
     [Fact]

@@ -37,6 +37,17 @@ public class GameSceneTests : GameTest
     }
 
     [Fact]
+    public void OnAWideScreenTheBlockListStopsWhereItsSlideEndedWhileTheDragIsHeld()
+    {
+        Screen.width = 1600;
+        Game2x1();
+        // A drag 200 px to the right over 20 frames, then held for 40 more.
+        for (int i = 0; i <= 60; i++) Engine.Step(new[] { new Vector2(20 + 10 * System.Math.Min(i, 20), 400) });
+        Engine.Step();
+        Assert.Equal(0, GameObject.Find("Break").transform.position.x, 1);
+    }
+
+    [Fact]
     public void ATapBuildsOnATileAndBesideTheFaceOfABlockInsideTheGrid()
     {
         Game2x1();
@@ -45,7 +56,7 @@ public class GameSceneTests : GameTest
         Tap(105, 30, -52.5f);
         Run("twist 90");
         Tap(52.5f, 30, 10);
-        Assert.Equal(new[] { "0 (0, 1, 0) y 0 at (0, 52, 0)", "0 (1, 1, 0) y 0 at (105, 52, 0)", "0 (1, 2, 0) y 0 at (105, 157, 0)" }, Cells());
+        Assert.Equal(new[] { "0 (0, 1, 0) y 0 at (0, 52.5, 0)", "0 (1, 1, 0) y 0 at (105, 52.5, 0)", "0 (1, 2, 0) y 0 at (105, 157.5, 0)" }, Cells());
     }
 
     [Fact]
@@ -59,7 +70,10 @@ public class GameSceneTests : GameTest
         Tap(105, 104.5f, 0);
         Run("click block4");
         Tap(0, 208.5f, 0);
-        Assert.Equal(new[] { "4 (0, 3, 0) y 180 at (0, 261, 0)", "5 (0, 1, 0) y 270 at (0, 52, 0)", "6 (0, 2, 0) y 270 at (0, 156, 0)", "9 (1, 1, 0) y 0 at (105, 52, 0)" }, Cells());
+        // A door on a tile whose cell above is taken is not built.
+        Run("click block5");
+        Tap(105, -6, -52.5f);
+        Assert.Equal(new[] { "4 (0, 3, 0) y 180 at (0, 262.5, 0)", "5 (0, 1, 0) y 270 at (0, 52.5, 0)", "6 (0, 2, 0) y 270 at (0, 157.5, 0)", "9 (1, 1, 0) y 0 at (105, 52.5, 0)" }, Cells());
     }
 
     [Fact]
@@ -87,6 +101,22 @@ public class GameSceneTests : GameTest
         Tap(105, 10, 0);
         Tap(105, 104.5f, 0);
         Assert.Equal(2, Blocks().Length);
+    }
+
+    [Fact]
+    public void RemovingATypeNineBuiltBesideABlockKeepsTheCellAboveItTaken()
+    {
+        // One column of two tiles: cell z 0 at world z 0, cell z 1 in front of it at z = -105.
+        Run("click MakeCross", "drag 400 240 400 140", "click play");
+        Tap(0, 10, 0);
+        Tap(0, 104.5f, 0);
+        Run("click block9");
+        Tap(0, 157.5f, -52.5f);
+        Run("click block0");
+        Tap(0, 209.5f, -105);
+        Tap(0, 157.5f, -157.5f, 1.2f);
+        Assert.Equal(3, Blocks().Length);
+        Assert.True(GameObject.Find("ClickHandler").GetComponent<showCube>().chunk[0, 3, 1]);
     }
 
     [Fact]
