@@ -338,17 +338,16 @@ public class showCube : MonoBehaviour {
 	}
 	private void makeOneRight(GameObject block){
 		Vector3 angleCube = hit.transform.eulerAngles;
-		// The names are swapped: anglecos holds the sine and anglesin holds the cosine of the
-		// clicked block's yaw. The neighbour is offset one scaled block along the block's rotated
-		// axis, while cord changes by one grid step.
-		float anglecos = Mathf.Sin (angleCube.y * Mathf.PI / 180);
-		float anglesin = Mathf.Cos (angleCube.y * Mathf.PI / 180);
+		// The neighbour is offset one scaled block along the clicked block's rotated axis, while
+		// cord changes by one grid step.
+		float anglesin = Mathf.Sin (angleCube.y * Mathf.PI / 180);
+		float anglecos = Mathf.Cos (angleCube.y * Mathf.PI / 180);
 		Debug.Log ("delam right");
 		Vector3 position = hit.transform.gameObject.GetComponent<chunkPos> ().cord;
 		// The grid bound and occupancy are checked before instantiating, so the object and its
 		// cell are always set together.
 		if (position.x < width - 1&&!chunk [(int)position.x + 1, (int)position.y, (int)position.z]) {
-			GameObject newBlock=Instantiate (block, new Vector3 (hit.transform.position.x+sizeOfCube*anglesin*test.transform.localScale.y, hit.transform.position.y, hit.transform.position.z - sizeOfCube *anglecos*test.transform.localScale.y), rotation);
+			GameObject newBlock=Instantiate (block, new Vector3 (hit.transform.position.x+sizeOfCube*anglecos*test.transform.localScale.y, hit.transform.position.y, hit.transform.position.z - sizeOfCube *anglesin*test.transform.localScale.y), rotation);
 			configureBlock(newBlock,0);
 			newBlock.GetComponent<chunkPos> ().cord = new Vector3 ((int)position.x + 1, (int)position.y, (int)position.z);
 			chunk [(int)position.x + 1, (int)position.y, (int)position.z] = true;
@@ -356,12 +355,12 @@ public class showCube : MonoBehaviour {
 	}
 	private void makeOneLeft(GameObject block){
 		Vector3 angleCube = hit.transform.eulerAngles;
-		float anglecos = Mathf.Sin (angleCube.y * Mathf.PI / 180);
-		float anglesin = Mathf.Cos (angleCube.y * Mathf.PI / 180);
+		float anglesin = Mathf.Sin (angleCube.y * Mathf.PI / 180);
+		float anglecos = Mathf.Cos (angleCube.y * Mathf.PI / 180);
 		Debug.Log ("delam left");
 		Vector3 position = hit.transform.gameObject.GetComponent<chunkPos> ().cord;
 		if (position.x > 0&&!chunk [(int)position.x - 1, (int)position.y, (int)position.z]) {
-			GameObject newBlock=Instantiate (block, new Vector3 (hit.transform.position.x - sizeOfCube *anglesin*test.transform.localScale.y, hit.transform.position.y, hit.transform.position.z + sizeOfCube *anglecos*test.transform.localScale.y), rotation);
+			GameObject newBlock=Instantiate (block, new Vector3 (hit.transform.position.x - sizeOfCube *anglecos*test.transform.localScale.y, hit.transform.position.y, hit.transform.position.z + sizeOfCube *anglesin*test.transform.localScale.y), rotation);
 			configureBlock(newBlock,0);
 			newBlock.GetComponent<chunkPos> ().cord = new Vector3 ((int)position.x - 1, (int)position.y, (int)position.z);
 			chunk [(int)position.x - 1, (int)position.y, (int)position.z] = true;
@@ -369,11 +368,11 @@ public class showCube : MonoBehaviour {
 	}
 	private void makeOneForward(GameObject block){
 		Vector3 angleCube = hit.transform.eulerAngles;
-		float anglecos = Mathf.Sin (angleCube.y * Mathf.PI / 180);
-		float anglesin = Mathf.Cos (angleCube.y * Mathf.PI / 180);
+		float anglesin = Mathf.Sin (angleCube.y * Mathf.PI / 180);
+		float anglecos = Mathf.Cos (angleCube.y * Mathf.PI / 180);
 		Vector3 position = hit.transform.gameObject.GetComponent<chunkPos> ().cord;
 		if (position.z < length - 1&&!chunk [(int)position.x, (int)position.y, (int)position.z + 1]) {
-			GameObject newBlock=Instantiate (block, new Vector3 (hit.transform.position.x - sizeOfCube *anglecos*test.transform.localScale.y, hit.transform.position.y, hit.transform.position.z - sizeOfCube*anglesin*test.transform.localScale.y), rotation);
+			GameObject newBlock=Instantiate (block, new Vector3 (hit.transform.position.x - sizeOfCube *anglesin*test.transform.localScale.y, hit.transform.position.y, hit.transform.position.z - sizeOfCube*anglecos*test.transform.localScale.y), rotation);
 			configureBlock(newBlock,0);
 			newBlock.GetComponent<chunkPos> ().cord = new Vector3 ((int)position.x, (int)position.y, (int)position.z + 1);
 			chunk [(int)position.x, (int)position.y, (int)position.z + 1] = true;
@@ -381,13 +380,13 @@ public class showCube : MonoBehaviour {
 	}
 	private void makeOneBack(GameObject block){
 		Vector3 angleCube = hit.transform.eulerAngles;
-		float anglecos = Mathf.Sin (angleCube.y * Mathf.PI / 180);
-		float anglesin = Mathf.Cos (angleCube.y * Mathf.PI / 180);
+		float anglesin = Mathf.Sin (angleCube.y * Mathf.PI / 180);
+		float anglecos = Mathf.Cos (angleCube.y * Mathf.PI / 180);
 		Debug.Log ("delam back");
 		Vector3 position = hit.transform.gameObject.GetComponent<chunkPos> ().cord;
 		if (position.z > 0&&!chunk [(int)position.x, (int)position.y, (int)position.z - 1]) {
 			Debug.Log ("delam back" + chunk [(int)position.x, (int)position.y, (int)position.z - 1]);
-			GameObject newBlock=Instantiate (block, new Vector3 (hit.transform.position.x + sizeOfCube * anglecos*test.transform.localScale.y, hit.transform.position.y, hit.transform.position.z + sizeOfCube *anglesin*test.transform.localScale.y), rotation);
+			GameObject newBlock=Instantiate (block, new Vector3 (hit.transform.position.x + sizeOfCube * anglesin*test.transform.localScale.y, hit.transform.position.y, hit.transform.position.z + sizeOfCube *anglecos*test.transform.localScale.y), rotation);
 			configureBlock(newBlock,0);
 			newBlock.GetComponent<chunkPos> ().cord = new Vector3 ((int)position.x, (int)position.y, (int)position.z - 1);
 			chunk [(int)position.x, (int)position.y, (int)position.z - 1] = true;
