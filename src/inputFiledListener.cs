@@ -8,7 +8,7 @@ public class inputFiledListener : MonoBehaviour
     public GameObject saveName;
     public string koncovka;
     public GameObject AskToOverride,SaveButtons, Downlist,load;
-    private string name;
+    private string nameOfSave;
     // Use this for initialization
     void Start ()
     {
@@ -18,14 +18,14 @@ public class inputFiledListener : MonoBehaviour
 
     public void getStringAndSave()
     {
-        // koncovka is appended as the extension. name is kept for the override prompt and is
-        // cleared by succesSave.
-        load.SendMessage("save", name + koncovka);
+        // koncovka is appended as the extension. nameOfSave is kept for the override prompt and
+        // is cleared by succesSave.
+        load.SendMessage("save", nameOfSave + koncovka);
     }
 
     public void setName(string saveName)
     {
-        name = saveName;
+        nameOfSave = saveName;
     }
 
     public void askToOverite()
@@ -41,7 +41,7 @@ public class inputFiledListener : MonoBehaviour
         Downlist.SetActive(true);
         InputField inputF=saveName.GetComponent<InputField>();
         inputF.text = string.Empty;
-        name = string.Empty;
+        nameOfSave = string.Empty;
         if (Application.loadedLevelName.CompareTo("GameScene") == 0)
         {
             load.GetComponent<enableGestureHandler>().switchGestureWithClick();
@@ -57,7 +57,7 @@ public class inputFiledListener : MonoBehaviour
         if (overite)
         {
             load.SendMessage("yesCanOverride");
-            load.SendMessage("save",name + koncovka);
+            load.SendMessage("save",nameOfSave + koncovka);
         }
         else
         {
