@@ -103,7 +103,7 @@ public class listOfSaves : MonoBehaviour
             // Rows step 80 units down, scaled against a 480-pixel-high reference: at 960 pixels,
             // row 3 sits 80 × 2 × 3 = 480 below the template.
             Vector3 vct = new Vector3(button.transform.position.x, button.transform.position.y - 80*(Screen.height/480f)* index, button.transform.position.z);
-            GameObject obj2 = Instantiate(button, vct, Quaternion.identity) as GameObject;
+            GameObject obj2 = Instantiate(button, vct, Quaternion.identity);
             obj2.transform.name = "crossSave";
             obj2.transform.SetParent(button.transform.parent);
             // The label stops at the first dot, so "a.b.crossdat" shows as "a".
@@ -134,7 +134,7 @@ public class listOfSaves : MonoBehaviour
         {
             String name = f.Name;
             Vector3 vct = new Vector3(button.transform.position.x, button.transform.position.y - 80 * (Screen.height/480f) * index, button.transform.position.z);
-            GameObject obj2 = Instantiate(button, vct, Quaternion.identity) as GameObject;
+            GameObject obj2 = Instantiate(button, vct, Quaternion.identity);
             obj2.transform.name = "gameSave";
             obj2.transform.SetParent(button.transform.parent);
             int indexof = f.Name.IndexOf('.');

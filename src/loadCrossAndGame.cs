@@ -59,7 +59,7 @@ public class loadCrossAndGame : MonoBehaviour
                 {
                     // Each filled cell clones test with the stored rotation and scale under test's
                     // parent.
-                    nextLevelObject = Instantiate(obj, crossArray[i,j], rotation) as GameObject;
+                    nextLevelObject = Instantiate(obj, crossArray[i,j], rotation);
                     nextLevelObject.transform.parent=obj.transform.parent;
                     nextLevelObject.transform.localScale = scale;
                 }
@@ -102,11 +102,11 @@ public class loadCrossAndGame : MonoBehaviour
             // angle.
             if (data.blockSaveType[i] == 4 || data.blockSaveType[i] == 5 || data.blockSaveType[i] == 6)
             {
-                instObj = (Instantiate(blocks[data.blockSaveType[i]], data.blockSave[i].V3, Quaternion.Euler(data.blockStairsRotate[i].V3)) as GameObject);
+                instObj = Instantiate(blocks[data.blockSaveType[i]], data.blockSave[i].V3, Quaternion.Euler(data.blockStairsRotate[i].V3));
             }
             else
             {
-                instObj = (Instantiate(blocks[data.blockSaveType[i]], data.blockSave[i].V3, Quaternion.Euler(data.saveAngle.V3)) as GameObject);
+                instObj = Instantiate(blocks[data.blockSaveType[i]], data.blockSave[i].V3, Quaternion.Euler(data.saveAngle.V3));
             }
             instObj.transform.parent = obj1.transform;
             instObj.transform.localScale = scale;

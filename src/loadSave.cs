@@ -246,7 +246,7 @@ public class loadSave : MonoBehaviour {
 		for(int j = 0; j < 100; j++){
 			for(int i = 0; i < 100; i++){
 				if(saveData[j,i].isSet){
-					cross[j,i] = (GameObject)Instantiate(block, saveData[j,i].V3, Quaternion.Euler(angle.V3));
+					cross[j,i] = Instantiate(block, saveData[j,i].V3, Quaternion.Euler(angle.V3));
 					cross[j,i].transform.localScale = scale.V3;
 					cross[j,i].transform.parent = block.transform.parent;
 				}
@@ -260,7 +260,7 @@ public class loadSave : MonoBehaviour {
 		for(int j = 0; j < 100; j++){
 			for(int i = 0; i < 100; i++){
 				if(saveData[j,i].isSet){
-					cross[j,i] = (GameObject)Instantiate(block, saveData[j,i].V3, Quaternion.Euler(angle.V3));
+					cross[j,i] = Instantiate(block, saveData[j,i].V3, Quaternion.Euler(angle.V3));
 					cross[j,i].transform.localScale = scale.V3;
 					cross[j,i].transform.parent = block.transform.parent;
 				}

@@ -43,7 +43,7 @@ public class makeLine : MonoBehaviour {
 				}
 				line.enabled = true;
 				makeBoxCollider();
-				copy = (GameObject)Instantiate(origin, Vector3.zero, Quaternion.identity);
+				copy = Instantiate(origin, Vector3.zero, Quaternion.identity);
 				copy.transform.parent = this.transform;
 				line = copy.GetComponent<LineRenderer>();
 				box = copy.GetComponent<BoxCollider>();
