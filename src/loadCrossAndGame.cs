@@ -79,7 +79,6 @@ public class loadCrossAndGame : MonoBehaviour
         GameObject instObj;
         GameObject lastBlock = null;
         GameObject obj = GameObject.Find("cross");
-        GameObject go=GameObject.Find("Cube");
         int loadVect = 105;
         
         rotation = Quaternion.Euler(data.saveAngle.V3);

@@ -15,7 +15,6 @@ public class showBlockPanel : MonoBehaviour
     private Vector3 startMoving;
     private bool isMoving = false;
 
-    private float minimum;
     private float speed = 600f;
 
     private float minimumOfMovement = 100;

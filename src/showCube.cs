@@ -186,11 +186,9 @@ public class showCube : MonoBehaviour {
 	/// relies on the tagged objects matching the present tiles one-to-one.
 	/// </summary>
 	void fillchunk(){
-		bool hascross = false;
 		// A "nextLevel" object's grid takes precedence over the one loaded by crossHandler.
 		if (GameObject.Find ("nextLevel")) {
 			chunkCross = GameObject.Find ("nextLevel").GetComponent<nextLevelCross> ().chunk;
-			hascross = true;
 		} else {
 			chunkCross = GameObject.Find ("crossHandler").GetComponent<loadCrossAndGame> ().data.chunkCross;
 		}
