@@ -232,9 +232,9 @@ public class loadSave : MonoBehaviour {
 	}
 
 	Vector3Serializer getScale(GameObject temp){
-		Vector3Serializer angle = new Vector3Serializer();
-		angle.Fill(temp.transform.localScale);
-		return angle;
+		Vector3Serializer scale = new Vector3Serializer();
+		scale.Fill(temp.transform.localScale);
+		return scale;
 	}
 
 	void loadLines(Vector3 pos){

@@ -15,7 +15,7 @@ public class pan_handler : MonoBehaviour {
 
 
     private PanGesture gesture;
-    private Mesh test;
+    private Mesh blockMesh;
     private float size;
     /// <summary>
     /// The grid is stored around index [45,45], which holds the original block. Offsets from it are
@@ -40,11 +40,11 @@ public class pan_handler : MonoBehaviour {
         if (GameObject.Find("load") != null && GameObject.Find("load").GetComponent<load>().isSave)
         {
             scaleParent = GameObject.Find("cross");
-            test = block.GetComponentInChildren<MeshFilter>().mesh;
+            blockMesh = block.GetComponentInChildren<MeshFilter>().mesh;
             SendMessage("load", GameObject.Find("load").GetComponent<load>().nameOfSave);
             // One block width in world units is the mesh's x bound multiplied by the scale of
             // "cross".
-            size = (test.bounds.size.x * scaleParent.transform.localScale.x);
+            size = (blockMesh.bounds.size.x * scaleParent.transform.localScale.x);
             // The centre slot is replaced by this block after loading, so later steps take their
             // rotation from it.
             Destroy(crossArray[45, 45]);
@@ -53,8 +53,8 @@ public class pan_handler : MonoBehaviour {
         else
         {
             scaleParent = GameObject.Find("cross");
-            test = block.GetComponentInChildren<MeshFilter>().mesh;
-            size = (test.bounds.size.x * scaleParent.transform.localScale.x);
+            blockMesh = block.GetComponentInChildren<MeshFilter>().mesh;
+            size = (blockMesh.bounds.size.x * scaleParent.transform.localScale.x);
             crossArray[45, 45] = block;
         }
     }
@@ -84,7 +84,7 @@ public class pan_handler : MonoBehaviour {
         gesture = sender as PanGesture;
         // The size is recomputed on each move so new blocks match the current scale of the "cross"
         // object.
-        size = (test.bounds.size.x * scaleParent.transform.localScale.x);
+        size = (blockMesh.bounds.size.x * scaleParent.transform.localScale.x);
         scaleParent = GameObject.Find("cross");
         // The once flag lets a single pan perform at most one add or remove. It is set again only
         // when a new pan starts.

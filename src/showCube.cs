@@ -87,11 +87,11 @@ public class showCube : MonoBehaviour {
 						if (hit.transform.name.CompareTo ("test") == 0||hit.transform.name.CompareTo ("test(Clone)") == 0) {
 							makeOneOnCross(blocks[indexOfMaterial]);
 						} else if (hit.transform.name.CompareTo ("Cube") == 0) {
-							Vector3 delam = (hit.point - hit.transform.position);
+							Vector3 hitOffset = (hit.point - hit.transform.position);
 							// This is the hit's compass angle around the block in degrees, with
 							// the block's own yaw added. It is then wrapped back into roughly
 							// -180..180, so 200 becomes -160.
-							float angle = Mathf.Atan2 (delam.z, delam.x) * 180 / Mathf.PI;
+							float angle = Mathf.Atan2 (hitOffset.z, hitOffset.x) * 180 / Mathf.PI;
 							angle += hit.transform.localEulerAngles.y;
 							if (angle > 180) {
 								angle = -180f + (angle - 180f);
@@ -192,7 +192,7 @@ public class showCube : MonoBehaviour {
 		} else {
 			chunkCross = GameObject.Find ("crossHandler").GetComponent<loadCrossAndGame> ().data.chunkCross;
 		}
-		GameObject[] start = GameObject.FindGameObjectsWithTag ("cross");
+		GameObject[] tiles = GameObject.FindGameObjectsWithTag ("cross");
 		int k = 1;
 		for (int j = 0; j < width; j++) {
 			for (int i = 0; i < length; i++) {
@@ -203,10 +203,10 @@ public class showCube : MonoBehaviour {
 					continue;
 				}
 				if (j == left && top == i) {
-					start [0].GetComponent<chunkPos> ().cord = new Vector3 (j, 0, i);
+					tiles [0].GetComponent<chunkPos> ().cord = new Vector3 (j, 0, i);
 					chunk [j, 0, i] = true;
 				} else {
-					start [k].GetComponent<chunkPos> ().cord = new Vector3 (j, 0, i);
+					tiles [k].GetComponent<chunkPos> ().cord = new Vector3 (j, 0, i);
 					k++;
 					chunk [j, 0, i] = true;
 				}
