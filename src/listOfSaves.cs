@@ -103,18 +103,18 @@ public class listOfSaves : MonoBehaviour
             // Rows step 80 units down, scaled against a 480-pixel-high reference: at 960 pixels,
             // row 3 sits 80 × 2 × 3 = 480 below the template.
             Vector3 vct = new Vector3(button.transform.position.x, button.transform.position.y - 80*(Screen.height/480f)* index, button.transform.position.z);
-            GameObject obj2 = Instantiate(button, vct, Quaternion.identity);
-            obj2.transform.name = "crossSave";
-            obj2.transform.SetParent(button.transform.parent);
+            GameObject saveButton = Instantiate(button, vct, Quaternion.identity);
+            saveButton.transform.name = "crossSave";
+            saveButton.transform.SetParent(button.transform.parent);
             // The label stops at the first dot, so "a.b.crossdat" shows as "a".
             int indexof = f.Name.IndexOf('.');
-            obj2.GetComponentInChildren<Text>().text = f.Name.Substring(0,indexof);
-            obj2.transform.localScale= new Vector3(1,1,1);
+            saveButton.GetComponentInChildren<Text>().text = f.Name.Substring(0,indexof);
+            saveButton.transform.localScale= new Vector3(1,1,1);
             Debug.Log("jmeno je "+f.Name);
-            obj2.GetComponent<Button>().onClick.AddListener(()
+            saveButton.GetComponent<Button>().onClick.AddListener(()
                 => sendMessage(name));
 
-            listOfCross.Add(obj2);
+            listOfCross.Add(saveButton);
             index++;
         }
 
@@ -134,17 +134,17 @@ public class listOfSaves : MonoBehaviour
         {
             String name = f.Name;
             Vector3 vct = new Vector3(button.transform.position.x, button.transform.position.y - 80 * (Screen.height/480f) * index, button.transform.position.z);
-            GameObject obj2 = Instantiate(button, vct, Quaternion.identity);
-            obj2.transform.name = "gameSave";
-            obj2.transform.SetParent(button.transform.parent);
+            GameObject saveButton = Instantiate(button, vct, Quaternion.identity);
+            saveButton.transform.name = "gameSave";
+            saveButton.transform.SetParent(button.transform.parent);
             int indexof = f.Name.IndexOf('.');
-            obj2.GetComponentInChildren<Text>().text = f.Name.Substring(0, indexof);
-            obj2.transform.localScale = new Vector3(1, 1, 1);
-            obj2.GetComponent<Button>().onClick.AddListener(()
+            saveButton.GetComponentInChildren<Text>().text = f.Name.Substring(0, indexof);
+            saveButton.transform.localScale = new Vector3(1, 1, 1);
+            saveButton.GetComponent<Button>().onClick.AddListener(()
                 => sendMessage(name));
 
 
-            listOfGame.Add(obj2);
+            listOfGame.Add(saveButton);
             index++;
         }
 

@@ -31,16 +31,16 @@ public class loadCrossAndGame : MonoBehaviour
 
     private void loadAfterMakeCross()
     {
-        GameObject obj = GameObject.Find("test");
+        GameObject test = GameObject.Find("test");
         GameObject nextLevelObject;
         if ((nextLevelObject = GameObject.Find("nextLevel")) != null)
         {
             crossArray=nextLevelObject.GetComponent<nextLevelCross>().crossArray;
             rotation = nextLevelObject.GetComponent<nextLevelCross>().rotation;
             chunk = nextLevelObject.GetComponent<nextLevelCross>().chunk;
-            obj.transform.localRotation = rotation;
+            test.transform.localRotation = rotation;
             scale = nextLevelObject.GetComponent<nextLevelCross>().scale;
-            obj.transform.localScale = scale;
+            test.transform.localScale = scale;
         }
         else
         {
@@ -59,9 +59,9 @@ public class loadCrossAndGame : MonoBehaviour
                 {
                     // Each filled cell clones test with the stored rotation and scale under test's
                     // parent.
-                    nextLevelObject = Instantiate(obj, crossArray[i,j], rotation);
-                    nextLevelObject.transform.parent=obj.transform.parent;
-                    nextLevelObject.transform.localScale = scale;
+                    GameObject tile = Instantiate(test, crossArray[i,j], rotation);
+                    tile.transform.parent=test.transform.parent;
+                    tile.transform.localScale = scale;
                 }
                
             }
@@ -72,25 +72,25 @@ public class loadCrossAndGame : MonoBehaviour
     {
 
         GameObject crossHandler = GameObject.Find("crossHandler");
-        GameObject obj1 = GameObject.Find("cubeHandler");
+        GameObject cubeHandler = GameObject.Find("cubeHandler");
         // SendMessage runs the receiver immediately, so its work is done before data is read
         // below.
         crossHandler.SendMessage("load",this.load.GetComponent<load>().nameOfSave);
         GameObject instObj;
         GameObject lastBlock = null;
-        GameObject obj = GameObject.Find("cross");
-        int loadVect = 105;
+        GameObject cross = GameObject.Find("cross");
+        int sizeOfCube = 105;
         
         rotation = Quaternion.Euler(data.saveAngle.V3);
-        GameObject obj2 = GameObject.Find("test");
-        obj2.transform.localScale= data.saveScale.V3;
-        obj2.transform.localRotation = Quaternion.Euler(data.saveAngle.V3);
+        GameObject test = GameObject.Find("test");
+        test.transform.localScale= data.saveScale.V3;
+        test.transform.localRotation = Quaternion.Euler(data.saveAngle.V3);
 
         // A block's scale is cross scale × saved scale × 105 per axis. For example, 0.01 × 1 × 105
         // = 1.05.
-        float scale1 = obj.transform.localScale.x*obj2.transform.localScale.x * loadVect;
-        float scale2 = obj.transform.localScale.y * obj2.transform.localScale.y * loadVect; 
-        float scale3 = obj.transform.localScale.z*obj2.transform.localScale.z* loadVect;
+        float scale1 = cross.transform.localScale.x*test.transform.localScale.x * sizeOfCube;
+        float scale2 = cross.transform.localScale.y * test.transform.localScale.y * sizeOfCube; 
+        float scale3 = cross.transform.localScale.z*test.transform.localScale.z* sizeOfCube;
         Vector3 scale=new Vector3(scale1,scale2,scale3);
 
         // blockSaveType, blockStairsRotate and blockSaveChunkPos are indexed alongside blockSave
@@ -107,7 +107,7 @@ public class loadCrossAndGame : MonoBehaviour
             {
                 instObj = Instantiate(blocks[data.blockSaveType[i]], data.blockSave[i].V3, Quaternion.Euler(data.saveAngle.V3));
             }
-            instObj.transform.parent = obj1.transform;
+            instObj.transform.parent = cubeHandler.transform;
             instObj.transform.localScale = scale;
             // Every loaded block gets the name Cube, a chunkPos and a BoxCollider.
             instObj.name = "Cube";
