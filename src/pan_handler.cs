@@ -156,8 +156,8 @@ public class pan_handler : MonoBehaviour {
     private void getOneRight()
     {
         Vector3 vector = crossArray[45, 45].transform.eulerAngles;
-        float angleA = Mathf.Sin(vector.y * Mathf.Deg2Rad);
-        float angleB = Mathf.Cos(vector.y * Mathf.Deg2Rad);
+        float anglesin = Mathf.Sin(vector.y * Mathf.Deg2Rad);
+        float anglecos = Mathf.Cos(vector.y * Mathf.Deg2Rad);
         // The counter is raised before the loop so the new column index is 45 + right, and its
         // neighbour at right - 1 already exists.
         data.right++;
@@ -167,7 +167,7 @@ public class pan_handler : MonoBehaviour {
             // Each new block is placed one size step from its inner neighbour along the model's
             // rotated x axis. For example, at a y rotation of 90 degrees sin is 1 and cos is 0, so
             // the step goes entirely into -z.
-            crossArray[45 + data.right, 45 - data.top + i] = Instantiate(block, new Vector3(crossArray[45 + data.right - 1, 45 - data.top + i].transform.position.x + size * angleB, crossArray[45 + data.right - 1, 45 - data.top + i].transform.position.y, crossArray[45 + data.right - 1, 45 - data.top + i].transform.position.z - size * angleA), Quaternion.identity);
+            crossArray[45 + data.right, 45 - data.top + i] = Instantiate(block, new Vector3(crossArray[45 + data.right - 1, 45 - data.top + i].transform.position.x + size * anglecos, crossArray[45 + data.right - 1, 45 - data.top + i].transform.position.y, crossArray[45 + data.right - 1, 45 - data.top + i].transform.position.z - size * anglesin), Quaternion.identity);
             crossArray[45 + data.right, 45 - data.top + i].transform.Rotate(vector);
 
             crossArray[45 + data.right, 45 - data.top + i].transform.localScale = scaleParent.transform.localScale;
@@ -193,12 +193,12 @@ public class pan_handler : MonoBehaviour {
     private void getOneLeft()
     {
         Vector3 vector = crossArray[45, 45].transform.eulerAngles;
-        float angleA = Mathf.Sin(vector.y * Mathf.Deg2Rad);
-        float angleB = Mathf.Cos(vector.y * Mathf.Deg2Rad);
+        float anglesin = Mathf.Sin(vector.y * Mathf.Deg2Rad);
+        float anglecos = Mathf.Cos(vector.y * Mathf.Deg2Rad);
         data.left++;
         for (int i = 0; i < data.top + data.down + 1; i++)
         {
-            crossArray[45 - data.left, 45 - data.top + i] = Instantiate(block, new Vector3(crossArray[45 - data.left + 1, 45 - data.top + i].transform.position.x - size * angleB, crossArray[45 - data.left + 1, 45 - data.top + i].transform.position.y, crossArray[45 - data.left + 1, 45 - data.top + i].transform.position.z + size * angleA), Quaternion.identity);
+            crossArray[45 - data.left, 45 - data.top + i] = Instantiate(block, new Vector3(crossArray[45 - data.left + 1, 45 - data.top + i].transform.position.x - size * anglecos, crossArray[45 - data.left + 1, 45 - data.top + i].transform.position.y, crossArray[45 - data.left + 1, 45 - data.top + i].transform.position.z + size * anglesin), Quaternion.identity);
             crossArray[45 - data.left, 45 - data.top + i].transform.Rotate(vector);
 
             crossArray[45 - data.left, 45 - data.top + i].transform.localScale = scaleParent.transform.localScale;
@@ -221,14 +221,14 @@ public class pan_handler : MonoBehaviour {
     private void getOneTop()
     {
         Vector3 vector = crossArray[45, 45].transform.eulerAngles;
-        float angleA = Mathf.Sin(vector.y * Mathf.Deg2Rad);
-        float angleB = Mathf.Cos(vector.y * Mathf.Deg2Rad);
+        float anglesin = Mathf.Sin(vector.y * Mathf.Deg2Rad);
+        float anglecos = Mathf.Cos(vector.y * Mathf.Deg2Rad);
         data.top++;
         for (int i = 0; i < data.left + data.right + 1; i++)
         {
             // The top direction steps along the rotated z axis (+sin, +cos), perpendicular to the
             // right/left step, so rows stay square after the model is turned.
-            crossArray[45 - data.left + i, 45 - data.top] = Instantiate(block, new Vector3(crossArray[45 - data.left + i, 45 - data.top + 1].transform.position.x + size * angleA, crossArray[45 - data.left + i, 45 - data.top + 1].transform.position.y, crossArray[45 - data.left + i, 45 - data.top + 1].transform.position.z + size * angleB), Quaternion.identity);
+            crossArray[45 - data.left + i, 45 - data.top] = Instantiate(block, new Vector3(crossArray[45 - data.left + i, 45 - data.top + 1].transform.position.x + size * anglesin, crossArray[45 - data.left + i, 45 - data.top + 1].transform.position.y, crossArray[45 - data.left + i, 45 - data.top + 1].transform.position.z + size * anglecos), Quaternion.identity);
             crossArray[45 - data.left + i, 45 - data.top].transform.Rotate(vector);
 
             crossArray[45 - data.left + i, 45 - data.top].transform.localScale = scaleParent.transform.localScale;
@@ -251,12 +251,12 @@ public class pan_handler : MonoBehaviour {
     private void getOneDown()
     {
         Vector3 vector = crossArray[45, 45].transform.eulerAngles;
-        float angleA = Mathf.Sin(vector.y * Mathf.Deg2Rad);
-        float angleB = Mathf.Cos(vector.y * Mathf.Deg2Rad);
+        float anglesin = Mathf.Sin(vector.y * Mathf.Deg2Rad);
+        float anglecos = Mathf.Cos(vector.y * Mathf.Deg2Rad);
         data.down++;
         for (int i = 0; i < data.left + data.right + 1; i++)
         {
-            crossArray[45 - data.left + i, 45 + data.down] = Instantiate(block, new Vector3(crossArray[45 - data.left + i, 45 + data.down - 1].transform.position.x - size * angleA, crossArray[45 - data.left + i, 45 + data.down - 1].transform.position.y, crossArray[45 - data.left + i, 45 + data.down - 1].transform.position.z - angleB * size), Quaternion.identity);
+            crossArray[45 - data.left + i, 45 + data.down] = Instantiate(block, new Vector3(crossArray[45 - data.left + i, 45 + data.down - 1].transform.position.x - size * anglesin, crossArray[45 - data.left + i, 45 + data.down - 1].transform.position.y, crossArray[45 - data.left + i, 45 + data.down - 1].transform.position.z - anglecos * size), Quaternion.identity);
             crossArray[45 - data.left + i, 45 + data.down].transform.Rotate(vector);
 
             crossArray[45 - data.left + i, 45 + data.down].transform.localScale = scaleParent.transform.localScale;
